@@ -198,6 +198,9 @@ using UnityEngine;
 		
 			}
 		
+			// One turn of a driven wheel covers 2·pi·radius; rpm is turns a minute.
+			rpmtodist = 2.0f * Mathf.PI * wheels[isFrontDrive ? 0 : 2].col.radius / 60.0f;
+
 			rigidbody.centerOfMass += shiftCentre;
 		
 		
