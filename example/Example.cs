@@ -156,7 +156,7 @@ public static class Example
 		WheelCollider[] w = Wheels ();
 		if (car != null && w.Length > 0)
 			s += string.Format (CultureInfo.InvariantCulture, " gear={0} rpm={1:0} torque={2:0.#} brake={3:0} steer={4:0.#} speed={5:0.#} distance={6:0.#} engine={7}",
-				car.CurrentGear, car.MotorRPM, w[0].motorTorque, w[0].brakeTorque, w[0].steerAngle, car.CurrentSpeed, car.TotalDistance, car.MotorRunning ? "on" : "off");
+				car.CurrentGear, car.MotorRPM, w[0].motorTorque, w[0].brakeTorque, w[0].steerAngle + 0f, car.CurrentSpeed, car.TotalDistance, car.MotorRunning ? "on" : "off");
 		return s + " ads=" + AdsManager.Instance.interstitials;
 	}
 }
