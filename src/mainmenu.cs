@@ -38,7 +38,7 @@ Time.timeScale=1;
 void Update () {
 	if (Input.GetKeyDown(KeyCode.Escape)) {
 			// Escape toggles the quit dialog and hides the other menu buttons while it is open.
-			// Closing it shows both sound buttons.
+			// Closing it shows the sound button that matches the volume.
 			isQuit=!isQuit;	
 			if(isQuit)
 			{
@@ -53,8 +53,8 @@ void Update () {
 				quitdialog.SetActive(false);
 				isQuit=false;
 				strtbtn.gameObject.SetActive (true);
-				soundOn.SetActive (true);
-				soundOff.SetActive (true);
+				soundOn.SetActive (AudioListener.volume>0);
+				soundOff.SetActive (AudioListener.volume==0);
 				morebtn.gameObject.SetActive (true);
 			}
 		}
@@ -111,8 +111,8 @@ public void no()
 	isQuit=false;
 	
 	strtbtn.gameObject.SetActive (true);
-	soundOn.SetActive (true);
-	soundOff.SetActive (true);
+	soundOn.SetActive (AudioListener.volume>0);
+	soundOff.SetActive (AudioListener.volume==0);
 	morebtn.gameObject.SetActive (true);
 }
 }

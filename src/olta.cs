@@ -25,8 +25,8 @@ public class olta : MonoBehaviour {
 	{
 		gmeover.SetActive(true);
 		Time.timeScale=0;
-		// This mutes through volume, not AudioListener.pause.
-		AudioListener.volume=0;
+		// This mutes through AudioListener.pause, which restart and menu release.
+		AudioListener.pause=true;
 		steerr.SetActive(false);
 		pausebtn.SetActive (false);
 	}

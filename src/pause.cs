@@ -31,10 +31,10 @@ public class pause : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// The on-screen pause button does the same as an Escape pause, but it leaves isPause
-	/// unchanged.
+	/// The on-screen pause button does the same as an Escape pause.
 	/// </summary>
 	public void showPasuepanel(){
+		isPause=true;
 		steeringg.SetActive (false);
 		Time.timeScale=0;
 		AudioListener.pause = true;
@@ -55,6 +55,7 @@ public class pause : MonoBehaviour {
 	//this the resume buuton fcuntion
 	public void resumeButton()
 	{
+		isPause=false;
 		Time.timeScale=1;
 		steeringg.SetActive (true);
 		AudioListener.pause = false;

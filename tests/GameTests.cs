@@ -65,7 +65,7 @@ public class GameTests
 		Run ("esc");
 		Run ("no");
 		Assert.False (Shown ("quitdialog"));
-		Assert.True (Shown ("strtbtn") && Shown ("soundOn") && Shown ("soundOff") && Shown ("morebtn"));
+		Assert.True (Shown ("strtbtn") && Shown ("soundOn") && !Shown ("soundOff") && Shown ("morebtn"));
 		Run ("esc");
 		Assert.False (Application.quit);
 		Run ("yes");
@@ -240,6 +240,8 @@ public class GameTests
 		Assert.True (Shown ("gameover"));
 		Assert.Equal (0, Time.timeScale);
 		Assert.Equal (1, Ads);
+		Run ("restrt");
+		Assert.False (AudioListener.pause || AudioListener.volume == 0);
 	}
 
 	[Fact]
