@@ -106,7 +106,7 @@ using UnityEngine;
 		void Start()
 		{
 			// Keeps the device screen from dimming while driving.
-			Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 			// set up wheel colliders
 		

@@ -13,7 +13,7 @@ bool isQuit;
 void Start () {
 	isQuit=false;
 	
-Screen.sleepTimeout=(int)SleepTimeout.NeverSleep;
+Screen.sleepTimeout=SleepTimeout.NeverSleep;
 Time.timeScale=1;
 		
 	 PlayerPrefs.GetString("isVolume");
