@@ -16,7 +16,6 @@ void Start () {
 Screen.sleepTimeout=SleepTimeout.NeverSleep;
 Time.timeScale=1;
 		
-	 PlayerPrefs.GetString("isVolume");
 	
 		// If no isVolume value is saved yet, neither branch runs. Volume and button states are
 		// then left as they are in the scene.
@@ -72,7 +71,6 @@ public void soundOnButtonMethod()
 {
 
 
-   PlayerPrefs.GetString("isVolume");
 
   PlayerPrefs.SetString("isVolume", "off");
 	
@@ -86,7 +84,7 @@ public void soundOnButtonMethod()
 /// The soundOff button turns sound back on. Volume is raised before the click plays.
 /// </summary>
 public void soundOffButtonMethod()
-{	PlayerPrefs.GetString("isVolume");
+{
 
   	PlayerPrefs.SetString("isVolume", "on");
 	
