@@ -11,11 +11,11 @@ if(!car.geri){vitesstyle.normal.background = ileri;}
 	}
 
 	void OnGUI(){
-float g =Screen.width;
-float h = Screen.height;
+float width =Screen.width;
+float height = Screen.height;
 // The GUI is laid out for 480×320 and scaled to the screen. On 960×640, the Rect below is drawn at
 // double size.
-GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (g/480,h/320, 1));
+GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (width/480,height/320, 1));
 if(GUI.Button(new Rect(400,55,50,100),string.Empty,vitesstyle))
 {
 // Each press flips car.geri and shows the matching texture.
